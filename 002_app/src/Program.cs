@@ -30,9 +30,8 @@ namespace app {
             Microsoft.Win32.RegistryKey subKey = null;
 
             try {
-                // The empty machine name opens the local registry.
-                regKey =
-                    Microsoft.Win32.RegistryKey.OpenRemoteBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, "");
+                // The local machine's registry; a base key is not closed by Close().
+                regKey = Microsoft.Win32.Registry.LocalMachine;
 
                 // open up the base registry hive.
                 subKey = regKey.OpenSubKey("Software\\Hauppauge\\radio");
@@ -283,8 +282,7 @@ namespace app {
             Boolean regReadSuccess = false;
 
             try {
-                regKey =
-                   Microsoft.Win32.RegistryKey.OpenRemoteBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, "");
+                regKey = Microsoft.Win32.Registry.LocalMachine;
 
                 // open up the base registry hive.
                 subKey = regKey.OpenSubKey(regPath + "\\" + "WinTV7");

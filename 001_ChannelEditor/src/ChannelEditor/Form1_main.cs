@@ -71,7 +71,7 @@ namespace ChannelEditor
 			if (Global.debug) Global.log.Log("Start...");
 
 			try {
-				RegistryKey rKeyLocalMachine = RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, "");
+				RegistryKey rKeyLocalMachine = Registry.LocalMachine;
 				RegistryKey rKeyPvr = rKeyLocalMachine.OpenSubKey(Global.mainRegKey + @"\WinTV7");
 				object data = null;
 
@@ -630,13 +630,13 @@ namespace ChannelEditor
 				int val = System.Convert.ToInt32(grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString());
 				this.grid_ChangePreset(e.RowIndex, e.ColumnIndex, val);
 
-				grid.CellValueChanged += new DataGridViewCellEventHandler(grid_CellValueChanged);
-
 				if (Global.debug)
 					Global.log.Log(@"dataGridView1_CellValueChanged(): sort column 'preferred_number'");
-				// Re-sorted after re-attaching; sorting does not alter values, so no further
-				// change event is raised.
+				// Re-sorted before re-attaching: Sort ends the edit, and a grid that commits the
+				// edited value again raises a further change event.
 				grid.Sort(grid.Columns[e.ColumnIndex], ListSortDirection.Ascending);
+
+				grid.CellValueChanged += new DataGridViewCellEventHandler(grid_CellValueChanged);
 
 				findText();
 			}
