@@ -9,14 +9,14 @@ using Mono.Data.Sqlite;
 
 namespace System.Data.OleDb
 {
-    internal enum OleDbType { Integer = 3, Char = 129 }
+    internal enum OleDbType { Integer, Char }
 
     internal sealed class OleDbException : DbException
     {
         internal OleDbException(Exception inner) : base(inner.Message, inner) { }
     }
 
-    internal sealed class OleDbConnection : IDisposable
+    internal sealed class OleDbConnection
     {
         internal readonly SqliteConnection sqlite;
 
@@ -45,8 +45,6 @@ namespace System.Data.OleDb
         }
 
         public void Close() { sqlite.Close(); }
-
-        public void Dispose() { sqlite.Dispose(); }
 
         public OleDbCommand CreateCommand() { return new OleDbCommand(this); }
     }
