@@ -21,8 +21,6 @@ namespace Tests
             return Host.Run("mono", "\"" + exe + "\" " + args, setup, out exitCode);
         }
 
-        const string Recordings = "SELECT ID, CHANNEL, RECORDING_NAME, STATUS, START_TIME, END_TIME, AT_COMPLETION FROM hcwScheduledRecording ORDER BY ID";
-
         [Fact]
         public void S1_AddsPendingRecording_ByPresetOrByName_StartAndEndInUtc()
         {
