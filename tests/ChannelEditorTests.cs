@@ -162,6 +162,20 @@ namespace Tests
         }
 
         [Fact]
+        public void CE8_AfterAFailedLoad_SavingStillWrites()
+        {
+            Host.Query("UPDATE hcwServices SET auxiliary_data = NULL WHERE id = 108");
+            List<string> messages = new List<string>();
+            Ui.Run(f => {
+                Assert.True(Ui.Edit(f, Ui.Row(f, "arte"), "9"));
+                Ui.Call(f, "writeToDb");
+                Assert.Equal("Changes were saved.", Ui.Status(f));
+            }, () => Ui.AnswerMessage(messages, DialogResult.OK));
+            Assert.Equal("Input string was not in a correct format.", Assert.Single(messages));
+            Assert.Equal("9", Host.Query("SELECT preferred_number FROM hcwChannels WHERE preferred_name = 'arte'"));
+        }
+
+        [Fact]
         public void CE9_ClosingWithUnsavedChanges_AsksAndYesSaves()
         {
             List<string> questions = new List<string>();
@@ -198,7 +212,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CE12_DownloadSorting_AppliesTheChosenOne_CancelChangesNothing()
+        public void CE12_DownloadSorting_AppliesTheChosenOne_CancelChangesNothing_FailureKeepsEditing()
         {
             Environment.SetEnvironmentVariable("temp", Host.Dir);
             Host.WithDownloadServer(() => Ui.Run(f => {
@@ -217,6 +231,17 @@ namespace Tests
                 Assert.Equal(new[] { "Radio first", "Alphabetical" }, sortings);
                 Assert.Equal("1 Deutschlandfunk; 2 Radio Eins, Berlin; 3 Bayern 3; 4 Das Erste; 5 ZDF; 6 ZDF; 7 3sat; 8 arte", Ui.Rows(f));
                 Assert.True(File.Exists(Path.Combine(Host.Dir, "sorting-radio-first.txt")));
+
+                List<string> messages = new List<string>();
+                Ui.Answer("Form5_download", d => {
+                    ((Form5_download)d).retUrl = "http://downloads.example/files/missing.txt";
+                    d.DialogResult = DialogResult.OK;
+                });
+                Ui.AnswerMessage(messages, DialogResult.OK);
+                Ui.Call(f, "downloadToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Contains("URL: http://downloads.example/files/channel-editor-index.txt", Assert.Single(messages));
+                Assert.True(Ui.Edit(f, Ui.Row(f, "arte"), "1"));
+                Assert.Equal("1 arte; 2 Deutschlandfunk; 3 Radio Eins, Berlin; 4 Bayern 3; 5 Das Erste; 6 ZDF; 7 ZDF; 8 3sat", Ui.Rows(f));
             }));
         }
 

@@ -58,7 +58,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S4_Errors_UnknownPresetOrName_BadValue_NoInstallation()
+        public void S4_Errors_UnknownPresetOrName_BadValue_FailedSave_NoInstallation()
         {
             int code;
             string output = Schedtv7(out code, "-c:99 -date:2030-01-15 -time:19:00 delete");
@@ -71,7 +71,13 @@ namespace Tests
 
             output = Schedtv7(out code, "-c:2 -date:2030-13-45 -time:19:00 -duration:60 -title:X");
             Assert.Equal("schedtv7: Error parsing value '2030-13-45'", output.Trim());
+            Assert.Equal(4, code);
             Assert.Equal("1", Host.Query("SELECT ID FROM hcwScheduledRecording"));
+
+            Host.Query("ALTER TABLE hcwScheduledRecording RENAME TO saved");
+            output = Schedtv7(out code, "-c:2 -date:2030-01-16 -time:19:00 -duration:60 -title:X");
+            Assert.Equal(4, code);
+            Host.Query("ALTER TABLE saved RENAME TO hcwScheduledRecording");
 
             output = Schedtv7(out code, "-c:2 -date:2030-01-15 -time:19:00 delete",
                 i => i.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(Host.Dir, "empty-registry"));

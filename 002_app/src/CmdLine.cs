@@ -86,9 +86,9 @@ namespace app {
                         Console.WriteLine("found command line option at position {0}: {1} {2}, value: {3}\n\r", index, val, option, val);
                     }
 
-                    // Add throws ArgumentException on a repeated option name, and option names are
-                    // case-sensitive keys.
-                    Options.Add(option, val);
+                    // A repeated option name keeps its last value; option names are case-sensitive
+                    // keys.
+                    Options[option] = val;
 
                 } else {
                     // no option found, then add the whole thing to the parameter area

@@ -20,9 +20,7 @@ namespace app
     {
         Dictionary<string, string> sub = new Dictionary<string, string>();
            
-        // The step is 1, not 2, so texts also become keys (text -> next language); lookups by
-        // language code still find the right text.
-        for (Int32 i=0; i<args.Length-1; i++)
+        for (Int32 i=0; i<args.Length-1; i+=2)
         {
             sub.Add(args[i],args[i + 1]);
         }

@@ -169,14 +169,15 @@ namespace app {
                 if (log != null) {
                     log.Log("OleDbException in channelExists(): " + error.Message);
                 }
+                throw;
             }
 
             return exists;
         }
 
         /// <summary>
-        /// Returns -1 when the name is missing or the query fails. The first matching row wins if
-        /// names repeat.
+        /// Returns -1 when the name is missing; a failed query is logged and thrown on. The first
+        /// matching row wins if names repeat.
         /// </summary>
         private static int getPreset(OleDbConnection con, string channelName) {
             OleDbCommand cmd;
@@ -216,6 +217,7 @@ namespace app {
                 if (log != null) {
                     log.Log("OleDbException in getPreset(): " + error.Message);
                 }
+                throw;
             }
 
             return preset;
@@ -506,10 +508,14 @@ namespace app {
                 }
                 catch (FormatException) {
                     Console.WriteLine(name + ": " + "Error parsing value '" + _opt_ + "'");
+                    exitcode = EXITCODE_GENERAL_ERROR;
 
                 }
                 catch (Exception error) {
                     Console.WriteLine(name + ": " + error.Message);
+                    // An unknown preset or channel name has set its own code already.
+                    if (exitcode == 0)
+                        exitcode = (error is OleDbException) ? EXITCODE_OLEDB_ERROR : EXITCODE_GENERAL_ERROR;
                 }
 
                 myAccessConn.Close();

@@ -44,7 +44,7 @@ internal static class Dict
     // Each name gets its own inner dictionary, built from the alternating language/text arguments.
     Dictionary<string, string>paar = new Dictionary<string, string>();
     
-    for(int i = 0; i < args.Length-1; i++)
+    for(int i = 0; i < args.Length-1; i+=2)
         paar.Add(args[i], args[i+1]);
     
     // Dictionary.Add throws ArgumentException on a duplicate key, so each name may be registered

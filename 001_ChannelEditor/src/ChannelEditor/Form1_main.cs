@@ -109,6 +109,9 @@ namespace ChannelEditor
 				}
 			}
 			catch (Exception ex) {
+				// A failed load leaves the connection closed, so writeToDb can open it again.
+				if (Global.con1 != null)
+					Global.con1.Close();
 				MessageBox.Show(ex.Message);
 			}
 
@@ -186,10 +189,9 @@ namespace ChannelEditor
 				StringBuilder sb = new StringBuilder("");
 				sb = sb.Append(rd[0].ToString() + ", " + rd[1].ToString());
 				if (Global.debug) Global.log.Log(sb.ToString());
-				// Dictionary.Add throws on a duplicate ID; if two channels ever share a
-				// preferred_number, the join yields the same recording twice and loading stops
-				// here.
-				schedList.Add((int)rd[0], (int)rd[1]);
+				// If two channels share a preferred_number, the join yields the same recording
+				// twice; the last row wins.
+				schedList[(int)rd[0]] = (int)rd[1];
 			}
 			rd.Close();
 		}
@@ -246,9 +248,9 @@ namespace ChannelEditor
 				StringBuilder sb = new StringBuilder("");
 				sb = sb.Append(rd[0].ToString() + ", " + rd[1].ToString());
 				if (Global.debug) Global.log.Log(sb.ToString());
-				// Duplicate IDs from channels sharing a preset make Add throw, as for pending
-				// recordings.
-				RecurringSchedList.Add((int)rd[0], (int)rd[1]);
+				// Channels sharing a preset yield the same ID twice; the last row wins, as for
+				// pending recordings.
+				RecurringSchedList[(int)rd[0]] = (int)rd[1];
 			}
 			rd.Close();
 		}
@@ -811,33 +813,37 @@ namespace ChannelEditor
 
 				Global.con1.Open();
 
-				for (int i = 0; i < grid.Rows.Count; i++) {
-					if (grid.Rows[i].Cells["modified"].Value.ToString().Equals("1")) {
-						string s1 = (grid.Rows[i].Cells["preferred_number"].Value.ToString());
-						string s2 = (grid.Rows[i].Cells["id"].Value.ToString());
-						OleDbCommand cmd = Global.con1.CreateCommand();
-						cmd.CommandText = @"UPDATE hcwChannels SET preferred_number = @preset WHERE id = @id;";
-						cmd.Parameters.AddWithValue("@preset", System.Convert.ToInt32(s1));
-						cmd.Parameters.AddWithValue("@id", System.Convert.ToInt32(s2));
-						Trace.WriteLine(cmd.CommandText);
-						int num = cmd.ExecuteNonQuery();
-						count += num;
-						Trace.WriteLine("result = " + num);
-						// Cleared per row so a later close does not prompt again for rows already
-						// stored.
-						grid.Rows[i].Cells["modified"].Value = "0";
+				// Closed even when a write fails, so the next save can open it again.
+				try {
+					for (int i = 0; i < grid.Rows.Count; i++) {
+						if (grid.Rows[i].Cells["modified"].Value.ToString().Equals("1")) {
+							string s1 = (grid.Rows[i].Cells["preferred_number"].Value.ToString());
+							string s2 = (grid.Rows[i].Cells["id"].Value.ToString());
+							OleDbCommand cmd = Global.con1.CreateCommand();
+							cmd.CommandText = @"UPDATE hcwChannels SET preferred_number = @preset WHERE id = @id;";
+							cmd.Parameters.AddWithValue("@preset", System.Convert.ToInt32(s1));
+							cmd.Parameters.AddWithValue("@id", System.Convert.ToInt32(s2));
+							Trace.WriteLine(cmd.CommandText);
+							int num = cmd.ExecuteNonQuery();
+							count += num;
+							Trace.WriteLine("result = " + num);
+							// Cleared per row so a later close does not prompt again for rows already
+							// stored.
+							grid.Rows[i].Cells["modified"].Value = "0";
+						}
 					}
+
+					adjustPendingRecordings();
+					adjustRecurringRecordings();
+
+					// The maps are rebuilt against the just-written numbers; skipping this would remap
+					// recordings from stale presets on the next save.
+					readPendingRecordings();
+					readRecurringRecordings();
 				}
-
-				adjustPendingRecordings();
-				adjustRecurringRecordings();
-
-				// The maps are rebuilt against the just-written numbers; skipping this would remap
-				// recordings from stale presets on the next save.
-				readPendingRecordings();
-				readRecurringRecordings();
-
-				Global.con1.Close();
+				finally {
+					Global.con1.Close();
+				}
 
 			}
 
@@ -1363,6 +1369,10 @@ namespace ChannelEditor
 
 			}
 			catch (System.Net.WebException exe) {
+				// The sorting's download may fail after the handler was detached: removing it first
+				// leaves it attached exactly once.
+				grid.CellValueChanged -= new DataGridViewCellEventHandler(grid_CellValueChanged);
+				grid.CellValueChanged += new DataGridViewCellEventHandler(grid_CellValueChanged);
 				MessageBox.Show(exe.Message + "\n\nURL: " + url, "Channel Editor");
 			}
 		}
