@@ -75,9 +75,8 @@ namespace Tests
             Assert.Equal("1", Host.Query("SELECT ID FROM hcwScheduledRecording"));
 
             Host.Query("ALTER TABLE hcwScheduledRecording RENAME TO saved");
-            output = Schedtv7(out code, "-c:2 -date:2030-01-16 -time:19:00 -duration:60 -title:X");
+            Schedtv7(out code, "-c:2 -date:2030-01-16 -time:19:00 -duration:60 -title:X");
             Assert.Equal(4, code);
-            Host.Query("ALTER TABLE saved RENAME TO hcwScheduledRecording");
 
             output = Schedtv7(out code, "-c:2 -date:2030-01-15 -time:19:00 delete",
                 i => i.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(Host.Dir, "empty-registry"));
