@@ -91,9 +91,9 @@ namespace ChannelEditor
 			this.grid.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.grid_CellValueChanged);
 			this.grid.CurrentCellDirtyStateChanged += new System.EventHandler(this.grid_CurrentCellDirtyStateChanged);
 			this.grid.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.grid_DataError);
-			this.grid.SortCompare += new System.Windows.Forms.DataGridViewSortCompareEventHandler(this.grid_SortCompare2);
+			this.grid.SortCompare += new System.Windows.Forms.DataGridViewSortCompareEventHandler(this.grid_SortCompare);
 			this.grid.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.grid_KeyPress);
-			this.grid.KeyUp += new System.Windows.Forms.KeyEventHandler(this.dataGridView1_KeyUp);
+			this.grid.KeyUp += new System.Windows.Forms.KeyEventHandler(this.grid_KeyUp);
 			this.grid.MouseMove += new System.Windows.Forms.MouseEventHandler(this.grid_MouseMove);
 			this.grid.MouseUp += new System.Windows.Forms.MouseEventHandler(this.grid_MouseUp);
 			// 

@@ -94,7 +94,7 @@ namespace ChannelEditor
 						// The connection stays closed between operations; writeToDb opens and
 						// closes it again.
 						Global.con1.Open();
-						setupDataGridView1();
+						setupGrid();
 						readPendingRecordings();
 						readRecurringRecordings();
 						Global.con1.Close();
@@ -288,7 +288,7 @@ namespace ChannelEditor
 			}
 		}
 
-		void setupDataGridView1()
+		void setupGrid()
 		{
 			grid.VirtualMode = false;
 			grid.RowHeadersVisible = true;
@@ -419,7 +419,7 @@ namespace ChannelEditor
 		/// Numeric compare for id, service_id and preset so 10 sorts after 9; other columns fall
 		/// back to the grid's text compare.
 		/// </summary>
-		void grid_SortCompare2(object sender, DataGridViewSortCompareEventArgs e)
+		void grid_SortCompare(object sender, DataGridViewSortCompareEventArgs e)
 		{
 			e.Handled = false;
 
@@ -633,7 +633,7 @@ namespace ChannelEditor
 				this.grid_ChangePreset(e.RowIndex, e.ColumnIndex, val);
 
 				if (Global.debug)
-					Global.log.Log(@"dataGridView1_CellValueChanged(): sort column 'preferred_number'");
+					Global.log.Log(@"grid_CellValueChanged(): sort column 'preferred_number'");
 				// Re-sorted before re-attaching: Sort ends the edit, and a grid that commits the
 				// edited value again raises a further change event.
 				grid.Sort(grid.Columns[e.ColumnIndex], ListSortDirection.Ascending);
@@ -1201,7 +1201,7 @@ namespace ChannelEditor
 			Trace.WriteLine("Event KeyPress");
 		}
 
-		void dataGridView1_KeyUp(object sender, KeyEventArgs e)
+		void grid_KeyUp(object sender, KeyEventArgs e)
 		{
 			Trace.WriteLine("Event KeyUp");
 		}

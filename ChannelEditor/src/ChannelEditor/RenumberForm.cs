@@ -57,13 +57,13 @@ public class RenumberForm : System.Windows.Forms.Form
   }
 
   
-  private void numericUpDown1_ValueChanged(object sender, EventArgs e)
+  private void startNumberNumericUpDown_ValueChanged(object sender, EventArgs e)
   {
 
   }
 
   
-  private void numericUpDownStart_KeyDown(object sender, KeyEventArgs e)
+  private void startNumberNumericUpDown_KeyDown(object sender, KeyEventArgs e)
   {
     // Enter confirms the same way as the OK button, since the form has no AcceptButton set.
     if(e.KeyCode == Keys.Enter)
@@ -153,8 +153,8 @@ public class RenumberForm : System.Windows.Forms.Form
             0,
             0,
             0});
-    startNumberNumericUpDown.ValueChanged += new System.EventHandler(numericUpDown1_ValueChanged);
-    startNumberNumericUpDown.KeyDown += new System.Windows.Forms.KeyEventHandler(numericUpDownStart_KeyDown);
+    startNumberNumericUpDown.ValueChanged += new System.EventHandler(startNumberNumericUpDown_ValueChanged);
+    startNumberNumericUpDown.KeyDown += new System.Windows.Forms.KeyEventHandler(startNumberNumericUpDown_KeyDown);
     // 
     // RenumberForm
     // 
