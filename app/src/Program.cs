@@ -227,8 +227,8 @@ namespace app {
         {
             Console.WriteLine("");
             Console.WriteLine("Adds a scheduled recording to WinTV7\n");
-            string testrun = name + " -c:Channel -date:YYYY-MM-DD -time:hh:mm -duration:Seconds -title:Name [-finally:standby|hibernate] [delete]";
-            Console.WriteLine("Usage: \n\n" + testrun);
+            string usage = name + " -c:Channel -date:YYYY-MM-DD -time:hh:mm -duration:Seconds -title:Name [-finally:standby|hibernate] [delete]";
+            Console.WriteLine("Usage: \n\n" + usage);
             Console.WriteLine("\n");
             Console.WriteLine("Parameters:\n");
             Console.WriteLine("  -c:Channel : Preset number or channel name\n");
@@ -416,10 +416,10 @@ namespace app {
 
                 // Holds the value being parsed, so a FormatException can name the input that
                 // failed.
-                string _opt_ = "";
+                string parsedValue = "";
 
                 try {
-                    _opt_ = chan;
+                    parsedValue = chan;
 
                     // A numeric -c is always treated as a preset number, never as a channel name.
                     Boolean isPresetNr = int.TryParse(chan, out preset);
@@ -440,11 +440,11 @@ namespace app {
                         }
                     }
 
-                    _opt_ = date;
+                    parsedValue = date;
 
                     dt = Convert.ToDateTime(date);
 
-                    _opt_ = time;
+                    parsedValue = time;
 
                     t = Convert.ToDateTime(time);
 
@@ -452,7 +452,7 @@ namespace app {
                     // so -time:20:15:30 is valid.
                     dt = new DateTime(dt.Year, dt.Month, dt.Day, t.Hour, t.Minute, t.Second, DateTimeKind.Local);
 
-                    _opt_ = duration;
+                    parsedValue = duration;
 
                     // On delete without -duration this is Convert.ToInt32(null), which returns 0.
                     seconds = Convert.ToInt32(duration);
@@ -507,7 +507,7 @@ namespace app {
                     serviceFact.ReloadSchedule();
                 }
                 catch (FormatException) {
-                    Console.WriteLine(name + ": " + "Error parsing value '" + _opt_ + "'");
+                    Console.WriteLine(name + ": " + "Error parsing value '" + parsedValue + "'");
                     exitcode = EXITCODE_GENERAL_ERROR;
 
                 }

@@ -817,12 +817,12 @@ namespace ChannelEditor
 				try {
 					for (int i = 0; i < grid.Rows.Count; i++) {
 						if (grid.Rows[i].Cells["modified"].Value.ToString().Equals("1")) {
-							string s1 = (grid.Rows[i].Cells["preferred_number"].Value.ToString());
-							string s2 = (grid.Rows[i].Cells["id"].Value.ToString());
+							string sPrefNum = grid.Rows[i].Cells["preferred_number"].Value.ToString();
+							string sID = grid.Rows[i].Cells["id"].Value.ToString();
 							OleDbCommand cmd = Global.con1.CreateCommand();
 							cmd.CommandText = @"UPDATE hcwChannels SET preferred_number = @preset WHERE id = @id;";
-							cmd.Parameters.AddWithValue("@preset", System.Convert.ToInt32(s1));
-							cmd.Parameters.AddWithValue("@id", System.Convert.ToInt32(s2));
+							cmd.Parameters.AddWithValue("@preset", System.Convert.ToInt32(sPrefNum));
+							cmd.Parameters.AddWithValue("@id", System.Convert.ToInt32(sID));
 							Trace.WriteLine(cmd.CommandText);
 							int num = cmd.ExecuteNonQuery();
 							count += num;
