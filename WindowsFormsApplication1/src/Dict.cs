@@ -9,7 +9,7 @@ namespace WindowsFormsApplication1
         /// Read on every Get call, so changing it switches later lookups without rebuilding data.
         /// Only "en" and "de" have texts; any other value makes Get return keys.
         /// </summary>
-        public static string language = ("en");
+        public static string language = "en";
         static Dictionary<string, Dictionary<string, string>> data = new Dictionary<string,Dictionary<string,string>>();
 
         /// <summary>

@@ -317,7 +317,7 @@ namespace app {
             }
 
             // Must run after the static constructor has set up assembly resolution.
-            serviceFact = TVServices.MultiMedia.ServiceFactory.GetInstance((IntPtr)0);
+            serviceFact = TVServices.MultiMedia.ServiceFactory.GetInstance(IntPtr.Zero);
 
             // Filled here instead of at declaration; a second call to Main would throw on the
             // duplicate keys.

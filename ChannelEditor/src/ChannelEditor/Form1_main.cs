@@ -656,7 +656,6 @@ namespace ChannelEditor
 					}
 				}
 				else {
-					DataGridViewCellStyle defStyle = grid.DefaultCellStyle.Clone();
 					toolStripStatusLabel1.Text = "unchecked";
 					foreach (DataGridViewCell c in grid.Rows[e.RowIndex].Cells) {
 						c.Style.BackColor = grid.DefaultCellStyle.BackColor;
@@ -872,7 +871,6 @@ namespace ChannelEditor
 				grid.Sort(grid.Columns["preferred_number"], ListSortDirection.Ascending);
 				try {
 					System.IO.StreamWriter wr = new System.IO.StreamWriter(saveToDlg.FileName);
-					int tmpNum = System.Convert.ToInt32(grid.Rows[0].Cells["preferred_number"].Value.ToString());
 					for (int i = 0; i < grid.Rows.Count; i++) {
 						string sPrefNum = grid.Rows[i].Cells["preferred_number"].Value.ToString();
 						int iPrefNum = System.Convert.ToInt32(sPrefNum);
@@ -886,13 +884,11 @@ namespace ChannelEditor
 						// applySortingFromFile reads as a single-column entry.
 						if (iPrefNum != -1) {
 							wr.WriteLine(sPrefNum + @", " + sPrefName + @", " + sServiceType);
-							tmpNum = iPrefNum;
 						}
 						else {
 							// if iPrefNum == -1, then we write the preferred_name, regardless of type
 							wr.WriteLine(sPrefName);
 						}
-						tmpNum++;
 					}
 
 					wr.Close();
@@ -1076,7 +1072,6 @@ namespace ChannelEditor
 			if (key.Length > 0) {
 				{
 					int nDisc = 0;
-					this.toolStripStatusLabel1.Text = "";
 					this.toolStripStatusLabel1.Text = nDisc.ToString();
 					for (int i = 0; i < grid.Rows.Count; i++) {
 						string s = grid.Rows[i].Cells["preferred_name"].Value.ToString();
