@@ -26,7 +26,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CE1_Start_FillsGridSortedByPreset_AndRemembersRecordings()
+        public void Start_FillsGridSortedByPreset_AndRemembersRecordings()
         {
             Ui.Run(f => {
                 Assert.Equal(Host.Sample, Ui.Rows(f));
@@ -41,7 +41,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CE1_MissingDatabase_ShowsTheErrorAndOpensEmpty()
+        public void MissingDatabase_ShowsTheErrorAndOpensEmpty()
         {
             File.Delete(Host.DbFile);
             List<string> messages = new List<string>();
@@ -54,7 +54,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CE2_TypedPreset_MovesChannel_ShiftsCollidingRun_AndRefusesBadNumbers()
+        public void TypedPreset_MovesChannel_ShiftsCollidingRun_AndRefusesBadNumbers()
         {
             Ui.Run(f => {
                 Assert.True(Ui.Edit(f, Ui.Row(f, "arte"), "2"));
@@ -71,7 +71,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CE3_DragOnRowHeaders_SwapsPresetsStepByStep()
+        public void DragOnRowHeaders_SwapsPresetsStepByStep()
         {
             Ui.Run(f => {
                 int arte = Ui.Row(f, "arte");
@@ -84,7 +84,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CE4_MoveHere_MovesSelectedPresetsToThePressedRow()
+        public void MoveHere_MovesSelectedPresetsToThePressedRow()
         {
             Ui.Run(f => {
                 Ui.SelectPresets(f, Ui.Row(f, "Deutschlandfunk"), Ui.Row(f, "Bayern 3"));
@@ -95,7 +95,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CE5_Renumber_GivesConsecutiveNumbersFromTheDialog()
+        public void Renumber_GivesConsecutiveNumbersFromTheDialog()
         {
             Ui.Run(f => {
                 Ui.SelectPresets(f, 5, 6, 7);
@@ -109,7 +109,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CE6_SelectAllTvAndAllRadio()
+        public void SelectAllTvAndAllRadio()
         {
             Ui.Run(f => {
                 DataGridView grid = Ui.Grid(f);
@@ -123,7 +123,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CE7_Search_CountsNamesStartingWithText_AndStepsThroughThemWrapping()
+        public void Search_CountsNamesStartingWithText_AndStepsThroughThemWrapping()
         {
             Ui.Run(f => {
                 DataGridView grid = Ui.Grid(f);
@@ -145,7 +145,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CE8_SaveToDatabase_WritesPresets_AndRecordingsFollowTheirChannel()
+        public void SaveToDatabase_WritesPresets_AndRecordingsFollowTheirChannel()
         {
             Ui.Run(f => {
                 Assert.True(Ui.Edit(f, Ui.Row(f, "ZDF"), "7"));
@@ -162,7 +162,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CE8_AfterAFailedLoad_SavingStillWrites()
+        public void AfterAFailedLoad_SavingStillWrites()
         {
             Host.Query("UPDATE hcwServices SET auxiliary_data = NULL WHERE id = 108");
             List<string> messages = new List<string>();
@@ -176,7 +176,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CE9_ClosingWithUnsavedChanges_AsksAndYesSaves()
+        public void ClosingWithUnsavedChanges_AsksAndYesSaves()
         {
             List<string> questions = new List<string>();
             Ui.Run(f => {
@@ -189,7 +189,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CE10_CE11_SavedSortingLoadsBack_AndNameOnlyLinesApply()
+        public void SavedSortingLoadsBack_AndNameOnlyLinesApply()
         {
             string sorting = TempFile("sorting.txt");
             string names = TempFile("names.txt");
@@ -212,7 +212,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CE12_DownloadSorting_AppliesTheChosenOne_CancelChangesNothing_FailureKeepsEditing()
+        public void DownloadSorting_AppliesTheChosenOne_CancelChangesNothing_FailureKeepsEditing()
         {
             Environment.SetEnvironmentVariable("temp", Host.Dir);
             Host.WithDownloadServer(() => Ui.Run(f => {
@@ -246,7 +246,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CE13_ExportChannelNames_OneNameALineInUtf8()
+        public void ExportChannelNames_OneNameALineInUtf8()
         {
             string file = TempFile("names-export.txt");
             Ui.Run(f => {
@@ -259,7 +259,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CE14_ExportChannelList_FixedWidthLines()
+        public void ExportChannelList_FixedWidthLines()
         {
             string file = TempFile("list-export.txt");
             Ui.Run(f => {
@@ -273,7 +273,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CE15_Help_OpensTheHelpWindow()
+        public void Help_OpensTheHelpWindow()
         {
             Ui.Run(f => {
                 Ui.Call(f, "help1ToolStripMenuItem_Click", null, EventArgs.Empty);
@@ -285,7 +285,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CE16_About_ShowsNameVersionBuildDateAndContact()
+        public void About_ShowsNameVersionBuildDateAndContact()
         {
             List<string> texts = new List<string>();
             Ui.Run(f => {
@@ -301,7 +301,7 @@ namespace Tests
         }
 
         [Fact]
-        public void CE17_GermanCulture_ShowsGermanTexts()
+        public void GermanCulture_ShowsGermanTexts()
         {
             Ui.Run(f => {
                 Assert.Equal("Datei", Ui.Field<ToolStripMenuItem>(f, "file_ToolStripMenuItem").Text);

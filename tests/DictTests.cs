@@ -6,7 +6,7 @@ namespace Tests
     public class DictTests
     {
         [Fact]
-        public void W1_Get_GivesTextOfTheLanguage_AndFallsBackToTheName()
+        public void Get_GivesTextOfTheLanguage_AndFallsBackToTheName()
         {
             try {
                 Dict.language = "en";

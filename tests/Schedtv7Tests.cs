@@ -22,7 +22,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S1_AddsPendingRecording_ByPresetOrByName_StartAndEndInUtc()
+        public void AddsPendingRecording_ByPresetOrByName_StartAndEndInUtc()
         {
             int code;
             Schedtv7(out code, "-c:4 -date:2030-07-01 -time:20:15 -duration:2700 -title:Film",
@@ -38,7 +38,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S2_DeleteRemovesTheRecordingOnThatChannelAndStart()
+        public void DeleteRemovesTheRecordingOnThatChannelAndStart()
         {
             int code;
             Schedtv7(out code, "-c:ZDF -date:2030-01-15 -time:20:00 -duration:60 -title:Later");
@@ -48,7 +48,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S3_MissingParameters_PrintUsage()
+        public void MissingParameters_PrintUsage()
         {
             int code;
             string output = Schedtv7(out code, "-c:2 -date:2030-01-15 -time:19:00 -title:NoDuration");
@@ -58,7 +58,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S4_Errors_UnknownPresetOrName_BadValue_FailedSave_NoInstallation()
+        public void Errors_UnknownPresetOrName_BadValue_FailedSave_NoInstallation()
         {
             int code;
             string output = Schedtv7(out code, "-c:99 -date:2030-01-15 -time:19:00 delete");
@@ -85,7 +85,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S5_LogOptionWritesTheLogFile()
+        public void LogOptionWritesTheLogFile()
         {
             string log = Path.Combine(Host.Dir, "schedtv7.log");
             File.Delete(log);
@@ -99,7 +99,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S6_GermanCulture_GermanMessages()
+        public void GermanCulture_GermanMessages()
         {
             int code;
             string output = Schedtv7(out code, "-c:99 -date:2030-01-15 -time:19:00 delete",
